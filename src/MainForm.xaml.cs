@@ -132,8 +132,8 @@ namespace MG4Decode
         }
 
         /// <summary>
-        /// Runs on the UI thread. On success BW_DoWork has already reset the state, so only the
-        /// error path resets it here.
+        /// Runs on the UI thread. On success BW_DoWork has already reset the progress, so only the
+        /// error path resets it here; both paths end the job here, so no drop starts before then.
         /// </summary>
         private void BW_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -155,7 +155,6 @@ namespace MG4Decode
                     MainForm.ShowMessageDialog("User requested 'Cancel decode(s)'", "Operation Cancelled");
                 }
                 DecodeProgress.ResetJobAndFileProgress();
-                DecodeProgress.DecodingFiles = false;
             }
 
             BackgroundWorker bw = sender as BackgroundWorker;
@@ -168,6 +167,7 @@ namespace MG4Decode
             }
             // Clears the list for both success and failure.
             this.InputFiles.Clear();
+            DecodeProgress.DecodingFiles = false;
         }
 
         public static void ShowMessageDialog(string message, string title)
@@ -278,7 +278,6 @@ namespace MG4Decode
 
             // Reached only if no decode threw; an exception skips this reset and leaves it to
             // BW_RunWorkerCompleted.
-            this.DecodeProgress.DecodingFiles = false;
             progressData.JobProgress = 0.0;
             progressData.FileProgress = 0.0;
             progressData.SetJobProgressLabel(0, 0, string.Format(CultureInfo.InvariantCulture, 

@@ -88,7 +88,7 @@ namespace MG4Decode
                 // reader before its input file.
                 if (pw != null)
                 {
-                    ((LizardTech.LidarSDK.Object)pw).Dispose();
+                    pw.Dispose();
                     pw = null;
                 }
                 if (fileOut != null)

@@ -258,7 +258,7 @@ namespace MG4Decode
                 progressData.SetFileProgressLabel(inname);
                 // Fraction of files finished before this one, e.g. the third of four files gives 2
                 // / 4 = 0.5.
-                progressData.JobProgress = (double)i / (double)this.InputFiles.Count;
+                progressData.JobProgress = (double)i / this.InputFiles.Count;
                 progressData.SetJobProgressLabel(i, this.InputFiles.Count, null);
                 // A new adapter per file; all of them share the same ProgressData and Cancel flag.
                 MyProgress progress = new MyProgress(progressData);
